@@ -43,6 +43,7 @@ public class Interface {
 	
 		static Interface()
 		{
+			SetBundleFromFile();
 		}
 		
 		

@@ -48,6 +48,7 @@ public class SplineMove : MonoBehaviour {
 		
 		else{
 			
+			isPreviewEnabled = true;
 			spheres = new GameObject[SpheresCount];
 		
 			
@@ -87,10 +88,9 @@ public class SplineMove : MonoBehaviour {
 				
 				
 				for(int i = 0; i < spheres.Length; i++){
-					// Spreads spheres from t 0 toward 1: with 40 spheres the step is 0.1/4 =
-					// 0.025, so the last sits at t 0.975. Below 10 spheres the integer divisor is
-					// 0.
-					spheres[i].transform.position = curve.GetPoint(i* 0.1f / (spheres.Length / 10) );
+					// Spreads spheres from t 0 toward 1: with 40 spheres the step is 1/40 =
+					// 0.025, so the last sits at t 0.975.
+					spheres[i].transform.position = curve.GetPoint((float)i / spheres.Length);
 				}
 			
 			

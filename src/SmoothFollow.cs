@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// While Target is set, moves the camera smoothly to Distance behind and Height above it, looking at it.
+/// </summary>
+public class SmoothFollow : MonoBehaviour {
+	public Transform Target;
+	public float Distance = 3;
+	public float Height = 2;
+	public float Damping = 3;
+	
+	void LateUpdate () {
+		if(Target == null){
+			return;
+		}
+		Vector3 wanted = Target.position - Target.forward * Distance + Vector3.up * Height;
+		transform.position = Vector3.Lerp(transform.position, wanted, Damping * Time.deltaTime);
+		transform.LookAt(Target);
+	}
+}

@@ -24,13 +24,13 @@ namespace UnityEngine {
 			Time.timeScale = 1;
 			Input.mouseHeld = wasHeld = false;
 			Application.loadedLevel = index;
-			foreach (GameObject g in roots) Add(g);
+			Add(roots);
 		}
 
-		// Adds an object and its children to the level and calls Awake on them.
-		internal static void Add(GameObject g) {
+		// Adds objects and their children to the level, then calls Awake on each.
+		internal static void Add(params GameObject[] roots) {
 			int first = scene.Count;
-			AddTree(g);
+			foreach (GameObject g in roots) AddTree(g);
 			foreach (GameObject o in scene.GetRange(first, scene.Count - first)) Send(o, "Awake", null);
 		}
 		static void AddTree(GameObject g) {

@@ -109,10 +109,12 @@ public static class Levels {
 			solder.delay = 0.1f + 0.05f * i;
 		}
 
-		Add<WaterSimple>("water", new Vector3(0, 0, 60)).gameObject.AddComponent<Renderer>();
+		WaterSimple water = Add<WaterSimple>("water", new Vector3(0, 0, 60));
+		water.gameObject.AddComponent<Renderer>();
+		water.offestValue = new Vector2(0.001f, 0);
 		GameObject mill = Make("windmill", new Vector3(20, 0, 50));
 		Renderer blades = mill.AddComponent<Renderer>();
-		blades.center = new Vector3(0, 4, 0);
+		blades.center = new Vector3(2, 4, 0);
 		blades.size = new Vector3(4, 4, 1);
 		RotatorScript rotator = mill.AddComponent<RotatorScript>();
 		rotator.BoundsCenterMode = true;
@@ -134,8 +136,8 @@ public static class Levels {
 		ScoresTextScript text = basket.Explosion.AddComponent<ScoresTextScript>();
 		text.Scores = 1;
 		text.Speed = 0.1f;
-		text.Lifetime = 1;
-		basket.Explosion.AddComponent<LifetimeDestroyer>().LifeTime = 2;
+		text.Lifetime = 2;
+		basket.Explosion.AddComponent<LifetimeDestroyer>().LifeTime = 1;
 
 		RandomFactory factory = Add<RandomFactory>("factory", Vector3.zero);
 		factory.Objects = new GameObject[2];

@@ -17,34 +17,39 @@ public static class Program {
 		Print();
 		string line;
 		while ((line = Console.ReadLine()) != null) {
-			string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			try {
-				float a = float.Parse(word[1], CultureInfo.InvariantCulture);
-				float b = word.Length > 2 ? float.Parse(word[2], CultureInfo.InvariantCulture) : 0;
-				if (word[0] == "look") {
-					Input.axes["Mouse X"] = a;
-					Input.axes["Mouse Y"] = b;
-					Engine.Frame(Step);
-					Input.axes.Clear();
-				}
-				else if (word[0] == "click") {
-					Input.mousePosition = new Vector3(a, b, 0);
-					Input.mouseHeld = true;
-					Engine.Frame(Step);
-					Input.mouseHeld = false;
-					Engine.Frame(Step);
-				}
-				else if (word[0] == "wait") {
-					for (int i = 0; i < a / Step; i++) Engine.Frame(Step);
-				}
-				else throw new FormatException();
-			}
-			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
-				Console.WriteLine("? can't read: " + line);
-				continue;
-			}
-			Print();
+			if (Command(line)) Print();
+			else Console.WriteLine("? can't read: " + line);
 		}
+	}
+
+	// Runs one typed command; false for a line it can't read.
+	public static bool Command(string line) {
+		string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		float a, b = 0;
+		if (word.Length < 2 || !float.TryParse(word[1], NumberStyles.Float, CultureInfo.InvariantCulture, out a)
+			|| (word.Length > 2 && !float.TryParse(word[2], NumberStyles.Float, CultureInfo.InvariantCulture, out b))) {
+			return false;
+		}
+		if (word[0] == "look") {
+			Input.axes["Mouse X"] = a;
+			Input.axes["Mouse Y"] = b;
+			Engine.Frame(Step);
+			Input.axes.Clear();
+		}
+		else if (word[0] == "click") {
+			Input.mousePosition = new Vector3(a, b, 0);
+			Input.mouseHeld = true;
+			Engine.Frame(Step);
+			Input.mouseHeld = false;
+			Engine.Frame(Step);
+		}
+		else if (word[0] == "wait") {
+			for (int i = 0; i < a / Step; i++) Engine.Frame(Step);
+		}
+		else {
+			return false;
+		}
+		return true;
 	}
 
 	// The screen (what the GUI drew in the last frame), then the state a player aims by.

@@ -151,19 +151,23 @@ public class JobTests {
 		Screen.width = 1280;
 		Screen.height = 640;
 		Interface.Reinit();
-		Assert.Equal(80, Interface.defaultButtonSizeX);
-		Assert.Equal(0, Interface.bannerSizeY);
-		Assert.False(Interface.BannerShow);
-		Assert.Equal("com.example.sniper", Interface.BundleID);
-		Assert.Equal("scope", Interface.GetTexture("scope").name);
-		Assert.Null(Interface.GetTexture("missing"));
-		Application.platform = RuntimePlatform.IPhonePlayer;
-		Assert.False(Interface.IsClosable());
-		Application.platform = RuntimePlatform.LinuxPlayer;
-		Assert.True(Interface.IsClosable());
-		Screen.width = 1024;
-		Screen.height = 768;
-		Interface.Reinit();
+		try {
+			Assert.Equal(80, Interface.defaultButtonSizeX);
+			Assert.Equal(0, Interface.bannerSizeY);
+			Assert.False(Interface.BannerShow);
+			Assert.Equal("com.example.sniper", Interface.BundleID);
+			Assert.Equal("scope", Interface.GetTexture("scope").name);
+			Assert.Null(Interface.GetTexture("missing"));
+			Application.platform = RuntimePlatform.IPhonePlayer;
+			Assert.False(Interface.IsClosable());
+			Application.platform = RuntimePlatform.LinuxPlayer;
+			Assert.True(Interface.IsClosable());
+		}
+		finally {
+			Screen.width = 1024;
+			Screen.height = 768;
+			Interface.Reinit();
+		}
 	}
 
 	[Fact]

@@ -4,7 +4,6 @@
 //   wait S        S seconds of frames
 using System;
 using System.Globalization;
-using System.Linq;
 using UnityEngine;
 
 public static class Program {

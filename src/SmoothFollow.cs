@@ -7,14 +7,14 @@ public class SmoothFollow : MonoBehaviour {
 	public Transform Target;
 	public float Distance = 3;
 	public float Height = 2;
-	public float Damping = 3;
+	float damping = 3;
 	
 	void LateUpdate () {
 		if(Target == null){
 			return;
 		}
 		Vector3 wanted = Target.position - Target.forward * Distance + Vector3.up * Height;
-		transform.position = Vector3.Lerp(transform.position, wanted, Damping * Time.deltaTime);
+		transform.position = Vector3.Lerp(transform.position, wanted, damping * Time.deltaTime);
 		transform.LookAt(Target);
 	}
 }

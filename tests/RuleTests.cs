@@ -68,7 +68,7 @@ public class RuleTests {
 		deer[2].DealDamage();
 		Assert.Equal(2, GameMaster.score);
 		Do("wait 1");
-		Assert.Equal("die", deer[0].animation.playing.name);
+		Assert.True(deer[0].animation.IsPlaying("die"));
 		Assert.False(deer[2].animation.enabled);
 		Do("wait 1.1");
 		Assert.False(deer[0]);
@@ -89,7 +89,7 @@ public class RuleTests {
 		solder.DealDamage();
 		Do("wait 0.1");
 		Assert.Equal(Solder.solderState.dead, solder.currentState);
-		Assert.Equal("soldier_die", solder.an.playing.name);
+		Assert.True(solder.an.IsPlaying("soldier_die"));
 		Assert.Contains(solder, GameMaster.Instance.animals);
 		Do("wait 2");
 		Assert.DoesNotContain(solder, GameMaster.Instance.animals);

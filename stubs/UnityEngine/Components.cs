@@ -34,7 +34,6 @@ namespace UnityEngine {
 	public struct RaycastHit {
 		public Collider collider;
 		public Vector3 point;
-		public float distance;
 		public Transform transform { get { return collider.transform; } }
 	}
 
@@ -44,7 +43,7 @@ namespace UnityEngine {
 			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach (Collider c in Object.FindObjectsOfType(typeof(Collider))) {
 				float t = c.bounds.Cast(origin, d, float.PositiveInfinity);
-				if (t >= 0) hits.Add(new RaycastHit { collider = c, point = origin + d * t, distance = t });
+				if (t >= 0) hits.Add(new RaycastHit { collider = c, point = origin + d * t });
 			}
 			return hits.ToArray();
 		}
@@ -60,12 +59,12 @@ namespace UnityEngine {
 
 	public class Animation : Behaviour {
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		// The clip playing now, or null.
-		public AnimationState playing;
+		AnimationState playing;
 		public AnimationState this[string name] { get { AnimationState s; return states.TryGetValue(name, out s) ? s : null; } }
 		public void AddClip(AnimationClip clip, string name) { states[name] = new AnimationState { name = name, length = clip.length }; }
 		public void Play() { Play(states.Keys.FirstOrDefault() ?? ""); }
 		public void Play(string name) { playing = this[name] ?? playing; }
+		public bool IsPlaying(string name) { return playing != null && playing.name == name; }
 	}
 
 	public class Material {

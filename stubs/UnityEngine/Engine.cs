@@ -123,8 +123,7 @@ namespace UnityEngine {
 
 		static void Kill(Object o) {
 			if (!o) return;
-			GameObject g = o as GameObject;
-			if (!ReferenceEquals(g, null)) {
+			if (o is GameObject g) {
 				foreach (Transform c in g.transform.children.ToArray()) Kill(c.gameObject);
 				Send(g, "OnDestroy", null);
 				foreach (Component c in g.components) c.destroyed = true;

@@ -71,7 +71,6 @@ namespace UnityEngine {
 			transform = new Transform { gameObject = this };
 			components.Add(transform);
 		}
-		public GameObject() : this("New Game Object") { }
 
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) { activeSelf = value; }

@@ -209,6 +209,11 @@ public class JobTests {
 		Assert.Equal(Vector3.Distance(perch, bird.GetComponent<RotateAroundScript>().RotatePoint.position), Vector3.Distance(bird.position, GameMaster.Instance.SafePlace.position), 3);
 		Assert.True(perch != bird.position);
 		Assert.Equal(0.06f, All<WaterSimple>()[0].renderer.material.mainTextureOffset.x, 3);
+		mill.GetComponent<RotatorScript>().BoundsCenterMode = false;
+		pivot = mill.transform.position;
+		Do("wait 1");
+		Assert.Equal(pivot, mill.transform.position);
+		Assert.True(centre != mill.bounds.center);
 
 		Levels.Collect();
 		Do("wait 2.6");

@@ -77,8 +77,9 @@ namespace UnityEngine {
 
 		// Calls a script's message by name, as Unity does; an exception is logged and the frame goes on.
 		static void Call(MonoBehaviour b, string message, object arg) {
+			if (!b) return;
 			MethodInfo m = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (!b || m == null) return;
+			if (m == null) return;
 			try {
 				m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg });
 			}

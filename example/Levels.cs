@@ -63,7 +63,6 @@ public static class Levels {
 		GameObject bullet = Prefab("bullet");
 		bullet.AddComponent<Rigidbody>();
 		Box(bullet, Vector3.one * 0.2f);
-		Clips(bullet, "fly");
 		Bullet flight = bullet.AddComponent<Bullet>();
 		flight.an = Clips(Make("spin", Vector3.zero, "Untagged", bullet.transform), "spin");
 		flight.axis = Vector3.forward;
@@ -88,7 +87,7 @@ public static class Levels {
 			GameObject deer = Make("deer", new Vector3(4 * i - 4, 0.75f, 20 + 4 * i), "Deer");
 			deer.AddComponent<Rigidbody>();
 			Box(deer, new Vector3(1, 1.5f, 2));
-			Clips(deer, "walk", "eat", "run", "die");
+			Clips(deer, "walk", "eat", "die");
 			Make("head", Vector3.zero, "Untagged", Make("body", Vector3.zero, "Untagged", deer.transform).transform);
 			Deer script = deer.AddComponent<Deer>();
 			script.speed = 0.02f;

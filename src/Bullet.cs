@@ -13,7 +13,7 @@ public class Bullet : MonoBehaviour {
 	
 	void Start () {
 		if(an){
-			animation.Play();
+			an.Play();
 		}
 		SoundPlayer.PlaySound("shot");
 		transform.LookAt(transform.position +  direction);

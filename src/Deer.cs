@@ -106,8 +106,9 @@ public class Deer : MonoBehaviour {
 			return "walk";
 		}
 		
+		// Running plays the walk clip.
 		if(currentState == DeerState.run){
-			return "run";
+			return "walk";
 		}
 		
 		// Idle and die fall back to "eat" so CorrectSpeed always finds an existing clip.
@@ -137,11 +138,11 @@ public class Deer : MonoBehaviour {
 	
 	void CorrectPosition(){
 		// Casts from 1000 units above; every "Env" hit moves the deer, so the last such hit
-		// decides the height.
+		// decides the height. It is set at once, so the move MoveTo makes this frame keeps it.
 		RaycastHit[] hits = Physics.RaycastAll(transform.position + Vector3.up * 1000, Vector3.down);
 		for(int i = 0; i < hits.Length; i++){
 			if(hits[i].transform.tag == "Env" ){
-				rigidbody.MovePosition(new Vector3(transform.position.x, hits[i].point.y + height, transform.position.z));
+				transform.position = new Vector3(transform.position.x, hits[i].point.y + height, transform.position.z);
 			}
 		}
 	}

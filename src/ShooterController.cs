@@ -98,6 +98,9 @@ public class ShooterController : MonoBehaviour {
 		
 		// A win forces preparing, which ends any watch and blocks further shots.
 		if(UserInterface.Instance.Mode == InterfaceMode.Win){
+			if(currentState == shooterState.watching){
+				EndWatch();
+			}
 			currentState = shooterState.preparing;
 		}
 			// Camera, rifle and look settings are set from the state every frame, so setting

@@ -37,8 +37,8 @@ public class Solder : MonoBehaviour {
 		}
 		
 		// The start delay is a fraction of the level length: LevelTimer 60 and delay 0.5 start
-		// after 30 s. Time.time counts from app start, not level load.
-		if(Time.time > GameMaster.Instance.LevelTimer * delay ){
+		// after 30 s, counted from the level load.
+		if(Time.timeSinceLevelLoad > GameMaster.Instance.LevelTimer * delay ){
 			switch(currentState){
 			case solderState.idle:
 				if(target == null){

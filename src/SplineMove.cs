@@ -53,8 +53,8 @@ public class SplineMove : MonoBehaviour {
 		
 			
 			for(int i = 0; i < SpheresCount; i++){
-				// Spheres are parked far off-screen until placed on the curve.
-				spheres[i] = (GameObject)Instantiate(spherePrefab, new Vector3(-9999, -9999, -9999), Quaternion.identity);
+				// Spheres start on the curve; Update moves them when the target moves.
+				spheres[i] = (GameObject)Instantiate(spherePrefab, curve.GetPoint((float)i / SpheresCount), Quaternion.identity);
 			}
 		}
 		
@@ -126,7 +126,10 @@ public class SplineMove : MonoBehaviour {
 				spheres[i] = (GameObject)Instantiate(spherePrefab, new Vector3(-9999, -9999, -9999), Quaternion.identity);
 			}
 			}
-					
+		
+		for(int i = 0; i < spheres.Length; i++){
+			spheres[i].transform.position = curve.GetPoint((float)i / spheres.Length);
+		}
 		isPreviewEnabled = true;
 	}
 	

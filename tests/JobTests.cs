@@ -51,6 +51,7 @@ public class JobTests {
 		System.Console.SetOut(console);
 		Assert.Contains("[sound] shot", output.ToString());
 		Bullet bullet = All<Bullet>().Single();
+		Assert.True(bullet.an.IsPlaying("spin"));
 		Assert.Equal(Vector3.forward, bullet.rigidbody.velocity.normalized);
 		Assert.Equal(ShooterController.shooterState.watching, Shooter.currentState);
 		Assert.Equal(0.2f, Time.timeScale);
@@ -78,18 +79,22 @@ public class JobTests {
 	[Fact]
 	public void DeerWanderOnTheGround() {
 		Levels.Hunt();
+		GameObject.FindGameObjectsWithTag("Env")[0].transform.position += Vector3.up;
 		Deer deer = All<Deer>()[0];
 		var states = new System.Collections.Generic.HashSet<Deer.DeerState>();
 		for (int i = 0; i < 600; i++) {
 			Engine.Frame(1 / 60f);
 			states.Add(deer.currentState);
-			Assert.Equal(0.75f, deer.transform.position.y, 3);
+			if (i > 0) Assert.Equal(1.75f, deer.transform.position.y, 3);
 		}
 		Assert.Equal(new[] { Deer.DeerState.idle, Deer.DeerState.walk, Deer.DeerState.eat }, states.OrderBy(s => s));
 	}
 
 	[Fact]
 	public void SoldiersWaitRunAndFaceThePlayer() {
+		Levels.Hunt();
+		Do("wait 7");
+		// A reloaded level: its soldiers wait from its own start.
 		Levels.Hunt();
 		Solder solder = All<Solder>()[0];
 		Do("wait 5.9");
@@ -110,9 +115,12 @@ public class JobTests {
 		Do("wait 1");
 		Assert.Equal("0/2\n59", UserInterface.Instance.LeftUpText);
 		foreach (Solder solder in All<Solder>()) for (int i = 0; i < 3; i++) solder.DealDamage();
-		Do("wait 2.5");
+		// Won while a bullet is watched: the watch ends.
+		Do("click 909 115", "wait 11");
 		Assert.StartsWith("2/2\n", UserInterface.Instance.LeftUpText);
 		Assert.Equal(InterfaceMode.Win, UserInterface.Instance.Mode);
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(Shooter.character.transform.position, Camera.main.transform.position);
 		Do("click 512 384", "look 0 0");
 		Assert.Equal(ShooterController.shooterState.preparing, Shooter.currentState);
 		Do("wait 60");
@@ -181,9 +189,10 @@ public class JobTests {
 		spline.spherePrefab = new GameObject("sphere");
 		Engine.LoadLevel(1, spline.gameObject, target);
 		Do("wait 0.1");
+		Transform[] spheres = All<Transform>().Where(t => t.gameObject.name == "sphere(Clone)").ToArray();
+		Assert.Equal(spline.curve.GetPoint(0.2f), spheres[1].position);
 		target.transform.position = new Vector3(20, 0, 0);
 		Do("wait 0.1");
-		Transform[] spheres = All<Transform>().Where(t => t.gameObject.name == "sphere(Clone)").ToArray();
 		Assert.Equal(new Vector3(10, 10, 0), spline.curve.b);
 		Assert.Equal(Enumerable.Range(0, 5).Select(i => spline.curve.GetPoint(i / 5f)), spheres.Select(t => t.position));
 		spline.HidePreview();
@@ -191,6 +200,7 @@ public class JobTests {
 		Do("wait 0.1");
 		Assert.All(spheres, t => Assert.Equal(new Vector3(-9999, -9999, -9999), t.position));
 		spline.ShowPreview();
+		Assert.Equal(spline.curve.GetPoint(0.2f), spheres[1].position);
 		target.transform.position = new Vector3(40, 0, 0);
 		Do("wait 0.1");
 		Assert.Equal(spline.curve.GetPoint(0.2f), spheres[1].position);

@@ -7,13 +7,15 @@ namespace UnityEngine {
 	public enum ForceMode { Force, Impulse }
 
 	// No gravity and no collision response: a body moves by its velocity in each physics step.
+	// As in Unity, MovePosition takes effect at the next step, so the last call before it wins.
 	public class Rigidbody : Component {
 		public Vector3 velocity;
+		internal Vector3? moveTo;
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) {
 			velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
 		}
 		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * force, mode); }
-		public void MovePosition(Vector3 position) { transform.position = position; }
+		public void MovePosition(Vector3 position) { moveTo = position; }
 		public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
 	}
 

@@ -14,13 +14,13 @@ namespace UnityEngine {
 		static readonly Dictionary<Collider, Vector3> moves = new Dictionary<Collider, Vector3>();
 		static bool wasHeld;
 
-		// Starts the player afresh with a level made of these objects and their children, then calls Awake on each.
+		// Replaces the level with one made of these objects and their children, at normal speed, then calls Awake on each.
 		public static void LoadLevel(int index, params GameObject[] roots) {
 			scene.Clear();
 			dying.Clear();
 			contacts.Clear();
 			screen.Clear();
-			Time.time = 0;
+			Time.levelLoadTime = Time.time;
 			Time.timeScale = 1;
 			Input.mouseHeld = wasHeld = false;
 			Application.loadedLevel = index;
@@ -88,10 +88,12 @@ namespace UnityEngine {
 			}
 		}
 
-		// Moves bodies by their velocity, then sends the enter messages for the pairs that began to touch.
+		// Moves bodies to where MovePosition put them and by their velocity, then sends the enter messages for the pairs that began to touch.
 		static void Step() {
 			moves.Clear();
 			foreach (Rigidbody r in Object.FindObjectsOfType(typeof(Rigidbody))) {
+				if (r.moveTo != null) r.transform.position = r.moveTo.Value;
+				r.moveTo = null;
 				Vector3 d = r.velocity * Time.deltaTime;
 				r.transform.position += d;
 				foreach (Collider c in r.gameObject.components.OfType<Collider>()) moves[c] = d;

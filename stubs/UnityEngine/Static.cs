@@ -10,8 +10,9 @@ namespace UnityEngine {
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float smoothDeltaTime { get { return deltaTime; } }
-		// Each level load starts the player afresh, so the level's time is the player's time.
-		public static float timeSinceLevelLoad { get { return time; } }
+		// As in Unity, the time runs on across level loads; this counts from the last one.
+		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
+		internal static float levelLoadTime;
 		public static float timeScale = 1;
 	}
 

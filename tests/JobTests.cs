@@ -85,7 +85,7 @@ public class JobTests {
 		for (int i = 0; i < 600; i++) {
 			Engine.Frame(1 / 60f);
 			states.Add(deer.currentState);
-			if (i > 0) Assert.Equal(1.75f, deer.transform.position.y, 3);
+			Assert.Equal(1.75f, deer.transform.position.y, 3);
 		}
 		Assert.Equal(new[] { Deer.DeerState.idle, Deer.DeerState.walk, Deer.DeerState.eat }, states.OrderBy(s => s));
 	}

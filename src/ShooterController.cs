@@ -223,14 +223,14 @@ public class ShooterController : MonoBehaviour {
 	void Shoot(Vector3 direction, bool x3 = false){
 			if(currentState == shooterState.preparing || currentState == shooterState.zooming ){
 				if(x3){
-						currentBullet = (GameObject)Instantiate((UnityEngine.Object)bulletx3Prefab, transform.position, Quaternion.identity);
+						currentBullet = (GameObject)Instantiate(bulletx3Prefab, transform.position, Quaternion.identity);
 						currentBullet.GetComponent<Bullet>().direction = direction ;
 						currentBullet.rigidbody.AddForce(direction*bulletForce, ForceMode.Impulse) ;
 						currentState = shooterState.watching;
 						watchTime = Time.time ;
 				}
 				else{
-					currentBullet = (GameObject)Instantiate((UnityEngine.Object)bulletPrefab, transform.position, Quaternion.identity);
+					currentBullet = (GameObject)Instantiate(bulletPrefab, transform.position, Quaternion.identity);
 					
 					currentBullet.GetComponent<Bullet>().direction = direction ;
 					

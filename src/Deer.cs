@@ -32,8 +32,7 @@ public class Deer : MonoBehaviour {
 	/// is corrected against the ground each frame.
 	/// </summary>
 	Vector3 GetRandomPosition(){
-		Vector3 random = transform.position + new Vector3(UnityEngine.Random.Range(-randomRange, randomRange), 0, UnityEngine.Random.Range(-randomRange, randomRange));
-		return random;
+		return transform.position + new Vector3(UnityEngine.Random.Range(-randomRange, randomRange), 0, UnityEngine.Random.Range(-randomRange, randomRange));
 	}
 	void Update () {
 		if(!isDead){

@@ -102,8 +102,7 @@ public class Interface {
 	#region service
 	private static bool GetBannerFromFile(){
 		try{
-			string name = "banner";
-			TextAsset asset = Resources.Load(name) as TextAsset;
+			TextAsset asset = Resources.Load("banner") as TextAsset;
 			// A missing file or text that is not "true"/"false" lands in the catch and disables
 			// the banner.
 			return bool.Parse(asset.text);
@@ -117,8 +116,7 @@ public class Interface {
 	private static void SetBundleFromFile(){
 		
 		try{
-				string name = "bundle";
-			TextAsset asset = Resources.Load(name) as TextAsset;
+			TextAsset asset = Resources.Load("bundle") as TextAsset;
 			
 			BundleID = asset.text ;
 		}

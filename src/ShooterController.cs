@@ -138,9 +138,6 @@ public class ShooterController : MonoBehaviour {
 					if(Input.GetMouseButtonUp(0)){
 						
 						EndMoving();
-						Rect leftButton = new Rect(Screen.width - Interface.defaultButtonSizeX*2, 
-												   Screen.height - Interface.bannerSizeY - Interface.defaultButtonSizeY*2, 
-												   Interface.defaultButtonSizeX, Interface.defaultButtonSizeX);
 					
 						// A release over any on-screen button does nothing here; elsewhere it
 						// fires when zoomed or zooms when preparing.
@@ -306,7 +303,6 @@ public class ShooterController : MonoBehaviour {
 			if(drawScope){
 				GUI.DrawTexture(new Rect(-1,-1,  Screen.width+2, Screen.height+2), scope, ScaleMode.ScaleAndCrop);
 			}
-			float leftSize = Interface.defaultButtonSizeX/5;
 			
 			if(GUI.Button(r1, ZoomButton, buttonStyle)){
 				if(currentState == shooterState.zooming){

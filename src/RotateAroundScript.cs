@@ -3,7 +3,7 @@ using UnityEngine;
 	
 public class RotateAroundScript : MonoBehaviour {
 	public float Speed = 1;
-	public Vector3 RotateVector = new Vector3(0, 1, 0);
+	public Vector3 RotateVector = Vector3.up;
 	public Transform RotatePoint;
 	
 	void Start () {

@@ -43,13 +43,13 @@ public class ShooterController : MonoBehaviour {
 	float randomnessTimer;
 	public float rand = 0.05f;
 	private MouseLook mouseLookScript ;
-	private SmoothFollow sf;
+	private SmoothFollow smoothFollow;
 	
 	public static ShooterController Instance;
-	Rect r1;
-	Rect r2;
-	Rect r3;
-	float buttSize = 2;
+	Rect zoomRect;
+	Rect shootRect;
+	Rect aboveShootRect;
+	float buttonScale = 2;
 	
 	GameObject currentBullet ;
 	
@@ -66,19 +66,19 @@ public class ShooterController : MonoBehaviour {
 	
 	void Start () {
 		mouseLookScript = GetComponent<MouseLook>();
-		sf = Camera.main.GetComponent<SmoothFollow>() ;
+		smoothFollow = Camera.main.GetComponent<SmoothFollow>() ;
 		
-		float leftSize = Interface.defaultButtonSizeX/5;
-		float buttonSize = Interface.defaultButtonSizeX*buttSize;
+		float margin = Interface.defaultButtonSizeX/5;
+		float buttonSize = Interface.defaultButtonSizeX*buttonScale;
 		rects = new List<Rect>();
-		 // r1 bottom-left zoom button, r2 bottom-right shoot button, r3 one button-height above
-		 // r2; all sit above the banner with a margin of a fifth of a base button.
-		 r1 = new Rect(leftSize, Screen.height - Interface.bannerSizeY - buttonSize - leftSize, buttonSize, buttonSize);
-		r2 = new Rect (Screen.width - buttonSize - leftSize,Screen.height - Interface.bannerSizeY - buttonSize - leftSize,buttonSize, buttonSize);
-		 r3 = new Rect(Screen.width - buttonSize*1 - leftSize, Screen.height - Interface.bannerSizeY - buttonSize*2 - leftSize, buttonSize, buttonSize);
-		rects.Add(r1);
-		rects.Add(r2);
-		rects.Add(r3);
+		 // Zoom button bottom left, shoot button bottom right, aboveShootRect one button-height
+		 // above it; all sit above the banner with a margin of a fifth of a base button.
+		 zoomRect = new Rect(margin, Screen.height - Interface.bannerSizeY - buttonSize - margin, buttonSize, buttonSize);
+		shootRect = new Rect (Screen.width - buttonSize - margin,Screen.height - Interface.bannerSizeY - buttonSize - margin,buttonSize, buttonSize);
+		 aboveShootRect = new Rect(Screen.width - buttonSize*1 - margin, Screen.height - Interface.bannerSizeY - buttonSize*2 - margin, buttonSize, buttonSize);
+		rects.Add(zoomRect);
+		rects.Add(shootRect);
+		rects.Add(aboveShootRect);
 		
 		ChooseInputMode();
 	}
@@ -141,7 +141,7 @@ public class ShooterController : MonoBehaviour {
 					
 						// A release over any on-screen button does nothing here; elsewhere it
 						// fires when zoomed or zooms when preparing.
-						if(!ContainsRect(Input.mousePosition, r1) && !ContainsRect(Input.mousePosition, r2) && !ContainsRect(Input.mousePosition, r3) && Time.time - interfaceIgnoreTime > interfaceIgnoreDelay){
+						if(!ContainsRect(Input.mousePosition, zoomRect) && !ContainsRect(Input.mousePosition, shootRect) && !ContainsRect(Input.mousePosition, aboveShootRect) && Time.time - interfaceIgnoreTime > interfaceIgnoreDelay){
 							if(currentState == shooterState.zooming){
 								Shoot(transform.forward , false);
 							}
@@ -254,15 +254,15 @@ public class ShooterController : MonoBehaviour {
 				// Places the camera 2 units behind and 0.5 above the bullet, looking at it.
 				transform.position = currentBullet.transform.position - currentBullet.transform.forward * 2 + currentBullet.transform.up * .5f;
 				transform.LookAt(currentBullet.transform);
-				sf.Target = currentBullet.transform ;
-				sf.Distance = watchDistance ;
-				sf.Height = watchHeight ;
+				smoothFollow.Target = currentBullet.transform ;
+				smoothFollow.Distance = watchDistance ;
+				smoothFollow.Height = watchHeight ;
 			
 			}
 			else{
 				EndWatch();	
-				sf.Distance = 3 ;
-				sf.Height = 2;				
+				smoothFollow.Distance = 3 ;
+				smoothFollow.Height = 2;				
 			}
 		}
 	}
@@ -304,7 +304,7 @@ public class ShooterController : MonoBehaviour {
 				GUI.DrawTexture(new Rect(-1,-1,  Screen.width+2, Screen.height+2), scope, ScaleMode.ScaleAndCrop);
 			}
 			
-			if(GUI.Button(r1, ZoomButton, buttonStyle)){
+			if(GUI.Button(zoomRect, ZoomButton, buttonStyle)){
 				if(currentState == shooterState.zooming){
 					currentState = shooterState.preparing ; 
 				}
@@ -315,7 +315,7 @@ public class ShooterController : MonoBehaviour {
 				interfaceIgnoreTime = Time.time ;
 			}
 			
-			if(GUI.Button(r2, ShootButton, buttonStyle)){
+			if(GUI.Button(shootRect, ShootButton, buttonStyle)){
 				Shoot(transform.forward, false);
 			}
 		}

@@ -25,16 +25,16 @@ public class Interface {
 		
 		BannerShow = GetBannerFromFile();
 		
-		float minX = Mathf.Min(Screen.width, Screen.height) ;
+		float shorterSide = Mathf.Min(Screen.width, Screen.height) ;
 		// Buttons are an eighth of the shorter screen side: 640 gives 80.
-		_defaultButtonSizeX = minX / 8;
-		_defaultButtonSizeY = minX / 8;
+		_defaultButtonSizeX = shorterSide / 8;
+		_defaultButtonSizeY = shorterSide / 8;
 		
 		if(BannerShow){
 			_bannerSizeX = Screen.width;
 			// Banner height keeps a 50:320 ratio to the shorter side: 640 gives 100. With no
 			// banner it stays 0.
-			_bannerSizeY = minX * 50 / 320;
+			_bannerSizeY = shorterSide * 50 / 320;
 		}
 		
 		textures = new Dictionary<string, Texture2D>();

@@ -110,9 +110,9 @@ public class SplineMove : MonoBehaviour {
 		// they differ when start is set.
 		Vector3 direction = targetPos - transform.position;
 		
-		Vector3 toTargetDirection = Vector3.MoveTowards(transform.position, targetPos, direction.magnitude / 2);
+		Vector3 midpoint = Vector3.MoveTowards(transform.position, targetPos, direction.magnitude / 2);
 		
-		center = toTargetDirection + Vector3.up * direction.magnitude / 2;
+		center = midpoint + Vector3.up * direction.magnitude / 2;
 		
 		curve = new Bezier3(startPos, center, targetPos);
 	}
